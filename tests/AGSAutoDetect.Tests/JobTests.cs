@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Text;
 using Xunit;
 
 namespace AGSAutoDetect.Tests
@@ -13,9 +15,14 @@ namespace AGSAutoDetect.Tests
     {
     }
 
+    /// <summary>
+    /// Each job through new AGSAutoDetect().Run(), as Program starts it, in a fresh game folder as
+    /// working directory. The display stand-in reads DISPLAY_MODES at each call.
+    /// </summary>
     [Collection("WorkingDirectory")]
     public class JobTests : IDisposable
     {
+        private const string SampleGame = "../../../../../stubs/game/";
         private readonly string previousDirectory;
         private readonly string gameFolder;
 
@@ -25,6 +32,8 @@ namespace AGSAutoDetect.Tests
             gameFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(gameFolder);
             Directory.SetCurrentDirectory(gameFolder);
+            // The log is kept in memory for the whole process; each run starts from an empty one.
+            typeof(Logger).GetField("logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new StringBuilder());
         }
 
         public void Dispose()
@@ -33,14 +42,115 @@ namespace AGSAutoDetect.Tests
             Directory.Delete(gameFolder, true);
         }
 
+        private string run(string displayModes, params string[] configLines)
+        {
+            Environment.SetEnvironmentVariable("DISPLAY_MODES", displayModes);
+            if (configLines.Length > 0)
+            {
+                File.WriteAllLines(Path.Combine(gameFolder, "acsetup.cfg"), configLines);
+            }
+            new AGSAutoDetect().Run();
+            return File.ReadAllText(Path.Combine(gameFolder, "AutoDetectLog.txt"));
+        }
+
+        private void addGame(string fileName)
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SampleGame, "Game.exe"), Path.Combine(gameFolder, fileName));
+        }
+
+        private string[] readConfig()
+        {
+            return File.ReadAllLines(Path.Combine(gameFolder, "acsetup.cfg"));
+        }
+
+        private static string[] config(string driver, string filter, string windowed)
+        {
+            return new[] { "[misc]", "defaultres=4", "gfxdriver=" + driver, "gfxfilter=" + filter, "gamecolordepth=32", "windowed=" + windowed, "refresh=0", "letterbox=0", "notruecolor=0", "antialias=0" };
+        }
+
         [Fact]
         public void MissingConfigFileIsLoggedAndNothingStarts()
         {
-            new AGSAutoDetect().Run();
+            addGame("Game.exe");
 
-            var log = File.ReadAllText(Path.Combine(gameFolder, "AutoDetectLog.txt"));
+            var log = run(null);
+
             Assert.Contains("Did not file configuration file in", log);
             Assert.DoesNotContain("Starting executable", log);
+        }
+
+        [Fact]
+        public void ConfigLackingAFieldStartsTheGameUnchanged()
+        {
+            addGame("Game.exe");
+            var lines = new[] { "[misc]", "defaultres=4", "gfxdriver=D3D9", "gfxfilter=None", "gamecolordepth=32" };
+
+            var log = run("640x480x32@60", lines);
+
+            Assert.Contains("Parsing config file failed!", log);
+            Assert.Contains("Starting executable", log);
+            Assert.Equal(lines, readConfig());
+        }
+
+        [Fact]
+        public void SupportedConfigStartsTheGameUnchanged()
+        {
+            addGame("Game.exe");
+            var lines = config("D3D9", "None", "0");
+
+            var log = run("800x600x16@75 640x480x32@60", lines);
+
+            Assert.Contains("Width:800 Height:600 Color:65536 Refresh Rate:75", log);
+            Assert.Contains("Width:640 Height:480 Color:1 Refresh Rate:60", log);
+            Assert.Contains("DirectX version found on computer: 11", log);
+            Assert.Contains("Valid configuration found in file!", log);
+            Assert.Contains("Starting executable", log);
+            Assert.Equal(lines, readConfig());
+        }
+
+        [Fact]
+        public void UnsupportedConfigIsRewrittenWithTheFirstSupportedCandidate()
+        {
+            addGame("Game.exe");
+            var lines = config("DX5", "None", "0");
+            lines[0] = "[misc] kept as read";
+
+            var log = run("1280x960x32@60", lines);
+
+            Assert.Contains("Changing configuration file from", log);
+            Assert.Contains("Starting executable", log);
+            var expected = config("D3D9", "StdScale2", "0");
+            expected[0] = lines[0];
+            Assert.Equal(expected, readConfig());
+        }
+
+        [Fact]
+        public void NoSupportedCandidateWritesTheSafestConfig()
+        {
+            addGame("Game.exe");
+
+            var log = run("320x200x8@70", config("D3D9", "None", "0"));
+
+            Assert.Contains("to safest configuration", log);
+            Assert.Contains("Starting executable", log);
+            Assert.Equal(config("DX5", "None", "1"), readConfig());
+        }
+
+        [Fact]
+        public void SetupExecutablesAreSkipped()
+        {
+            addGame("Game.exe");
+            addGame("setup.exe");
+            addGame("GameSetup.exe");
+
+            var log = run("640x480x32@60", config("D3D9", "None", "0"));
+
+            Assert.Contains("Starting executable " + Path.Combine(gameFolder, "Game.exe"), log);
+
+            File.Delete(Path.Combine(gameFolder, "Game.exe"));
+            log = run("640x480x32@60");
+
+            Assert.Contains("Did not find matching executable...", log);
         }
     }
 }
