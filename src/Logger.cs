@@ -28,11 +28,13 @@ namespace AGSAutoDetect
         }
 
         /// <summary>
-        /// Calls to this are removed from builds where DEBUG is not defined.
+        /// Calls to this are removed from builds where DEBUG is not defined. In a Debug build it
+        /// waits for Enter, so the console can be read before the process ends.
         /// </summary>
         [Conditional("DEBUG")]
         public static void DebugWait()
         {
+            global::System.Console.ReadLine();
         }
 
         public static void WriteFile()

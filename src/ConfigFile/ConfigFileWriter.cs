@@ -62,8 +62,9 @@ namespace AGSAutoDetect.ConfigFile
             writingMap[ConfigFileFields.DirectX] = getDirectXLine;
             writingMap[ConfigFileFields.ColorDepth] = getColorDepthLine;
             writingMap[ConfigFileFields.Windowed] = getWindowedLine;
-            // Letterbox and the two flags defaulted by the parser are not mapped, so their lines
-            // are always kept as read.
+            writingMap[ConfigFileFields.Letterbox] = getLetterboxLine;
+            // The two flags defaulted by the parser are not mapped, so their lines are always kept
+            // as read.
             writingMap[ConfigFileFields.RefreshRate] = getRefreshRate;
         }
 
@@ -99,6 +100,14 @@ namespace AGSAutoDetect.ConfigFile
                 return null;
 
             return configFileData.Windowed.Value ? "1" : "0";
+        }
+
+        private string getLetterboxLine()
+        {
+            if (configFileData.Letterbox == null)
+                return null;
+
+            return configFileData.Letterbox.Value ? "1" : "0";
         }
 
         private string getDirectXLine()

@@ -38,7 +38,7 @@ namespace AGSAutoDetect.DesiredConfigurations
                     desiredConfig = new R640x480();
                     break;
                 case ResolutionType.R800x600:
-                    desiredConfig = new R800x600();
+                    desiredConfig = new Resolutions.R800x600();
                     break;
                 // Reached for values with no enum member, which the parser can produce from an
                 // out-of-range defaultres number.

@@ -137,6 +137,27 @@ namespace AGSAutoDetect.Tests
         }
 
         [Fact]
+        public void UnsupportedConfigAt800x600GetsTheFullscreenUnscaledCandidate()
+        {
+            addGame("Game.exe");
+
+            run("800x600x32@60", "defaultres=5", "gfxdriver=D3D9", "gfxfilter=StdScale2", "gamecolordepth=32", "windowed=0", "letterbox=0");
+
+            Assert.Equal(new[] { "defaultres=5", "gfxdriver=D3D9", "gfxfilter=None", "gamecolordepth=32", "windowed=0", "letterbox=0" }, readConfig());
+        }
+
+        [Fact]
+        public void LetterboxOfTheChosenCandidateIsWritten()
+        {
+            addGame("Game.exe");
+
+            var log = run("640x480x16@60", "defaultres=1", "gfxdriver=D3D9", "gfxfilter=StdScale2", "gamecolordepth=16", "windowed=0", "letterbox=0");
+
+            Assert.Contains("Letterbox = True", log);
+            Assert.Equal(new[] { "defaultres=1", "gfxdriver=D3D9", "gfxfilter=StdScale2", "gamecolordepth=16", "windowed=0", "letterbox=1" }, readConfig());
+        }
+
+        [Fact]
         public void SetupExecutablesAreSkipped()
         {
             addGame("Game.exe");
