@@ -7,11 +7,11 @@ using Xunit;
 namespace AGSAutoDetect.Tests
 {
     /// <summary>
-    /// The working directory is process-wide, so every test that changes it is in this collection,
-    /// which xunit runs one test at a time.
+    /// The working directory, DISPLAY_MODES and the log are process-wide, so every test that uses
+    /// them is in this collection, which xunit runs one test at a time.
     /// </summary>
-    [CollectionDefinition("WorkingDirectory", DisableParallelization = true)]
-    public class WorkingDirectoryCollection
+    [CollectionDefinition("ProcessState", DisableParallelization = true)]
+    public class ProcessStateCollection
     {
     }
 
@@ -19,7 +19,7 @@ namespace AGSAutoDetect.Tests
     /// Each job through new AGSAutoDetect().Run(), as Program starts it, in a fresh game folder as
     /// working directory. The display stand-in reads DISPLAY_MODES at each call.
     /// </summary>
-    [Collection("WorkingDirectory")]
+    [Collection("ProcessState")]
     public class JobTests : IDisposable
     {
         private const string SampleGame = "../../../../../stubs/game/";
