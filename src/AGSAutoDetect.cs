@@ -90,10 +90,15 @@ namespace AGSAutoDetect
         private ConfigFileData getSafestConfiguration(ConfigFileData existingConfig)
         {
             // Windowed mode without Direct3D passes the support check without needing DirectX or a
-            // screen mode. The remaining fields come from the existing config.
+            // screen mode. The remaining fields come from the existing config, except an
+            // anti-alias filter, which needs Direct3D and falls back to None.
             var safestConfig = new ConfigFileData { Windowed = true, IsD3D = false };
             
             safestConfig.Merge(existingConfig);
+            if (!safestConfig.IsValid())
+            {
+                safestConfig.Filter = FilterType.None;
+            }
             return safestConfig;
         }
 

@@ -63,6 +63,7 @@ namespace AGSAutoDetect.System
             Logger.Log("Supported resolutions found in system:");
             supportedResolutions = new Dictionary<ResolutionKey, ResolutionKey>();
             var devMode = new DEVMODE(); 
+            devMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
             // Mode indexes are counted up from 0 until the call returns false, which ends the list
             // of modes.
             int i = 0;

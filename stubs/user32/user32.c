@@ -48,8 +48,9 @@ typedef struct
 } DEVMODE;
 
 /*
- * Fills mode number modeNum, counted from 0, and returns true. Past the last mode, or with
- * DISPLAY_MODES unset or empty, returns false. The variable is read at each call.
+ * Fills mode number modeNum, counted from 0, and returns true. Past the last mode, with
+ * DISPLAY_MODES unset or empty, or when the caller has not set dmSize to the size of DEVMODE as
+ * the call asks, returns false. The variable is read at each call.
  */
 int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
 {
@@ -57,7 +58,7 @@ int EnumDisplaySettings(const char *deviceName, int modeNum, DEVMODE *devMode)
     int width, height, bits, frequency, length;
     int i;
 
-    if (modes == NULL)
+    if (modes == NULL || devMode->dmSize < (short)sizeof(DEVMODE))
         return 0;
 
     for (i = 0; sscanf(modes, " %dx%dx%d@%d%n", &width, &height, &bits, &frequency, &length) == 4; i++)

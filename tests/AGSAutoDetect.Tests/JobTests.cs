@@ -124,12 +124,14 @@ namespace AGSAutoDetect.Tests
             Assert.Equal(expected, readConfig());
         }
 
-        [Fact]
-        public void NoSupportedCandidateWritesTheSafestConfig()
+        [Theory]
+        [InlineData("None")]
+        [InlineData("AAx2")]
+        public void NoSupportedCandidateWritesTheSafestConfig(string filter)
         {
             addGame("Game.exe");
 
-            var log = run("320x200x8@70", config("D3D9", "None", "0"));
+            var log = run("320x200x8@70", config("D3D9", filter, "0"));
 
             Assert.Contains("to safest configuration", log);
             Assert.Contains("Starting executable", log);
