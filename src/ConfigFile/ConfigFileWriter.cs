@@ -65,7 +65,7 @@ namespace AGSAutoDetect.ConfigFile
             writingMap[ConfigFileFields.Letterbox] = getLetterboxLine;
             // The two flags defaulted by the parser are not mapped, so their lines are always kept
             // as read.
-            writingMap[ConfigFileFields.RefreshRate] = getRefreshRate;
+            writingMap[ConfigFileFields.RefreshRate] = getRefreshRateLine;
         }
 
         private string getResolutionLine()
@@ -119,7 +119,7 @@ namespace AGSAutoDetect.ConfigFile
             return configFileData.IsD3D.Value ? "D3D9" : "DX5";
         }
 
-        private string getRefreshRate()
+        private string getRefreshRateLine()
         {
             // Unlike the other getters this never keeps the old line; an unset rate is written as
             // 0, which the parser reads back as unset.

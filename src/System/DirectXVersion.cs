@@ -41,10 +41,10 @@ namespace AGSAutoDetect.System
                         // "4.09.00.0904" yields 9.
                         var versionParts = versionInRegistry.Split('.');
 
-                        int intOut;
-                        if (versionParts.Length > 1 && int.TryParse(versionParts[1], out intOut))
+                        int majorVersion;
+                        if (versionParts.Length > 1 && int.TryParse(versionParts[1], out majorVersion))
                         {
-                            version = intOut;
+                            version = majorVersion;
                         }
                     }
                 }
