@@ -36,9 +36,7 @@ namespace AGSAutoDetect
         /// </summary>
         public override bool Equals(object obj)
         {
-            ResolutionKey resolutionKey = obj as ResolutionKey;
-
-            return Equals(resolutionKey);
+            return Equals(obj as ResolutionKey);
         }
 
         /// <summary>
